@@ -18,6 +18,22 @@ public class EngancheCamion : MonoBehaviour {
 		guiEnganche.enabled = false;
 	}
 	
+	public void Update() {
+		if (d.pause || !guiEnganche.enabled) return;
+		
+		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.WP8Player) {
+			foreach (Touch touch in Input.touches) {
+				if (guiEnganche.HitTest(touch.position) && touch.phase == TouchPhase.Began) Tocar();
+			}
+		}
+		else if (Input.GetMouseButtonDown(0) && guiEnganche.HitTest(Input.mousePosition)) Tocar();
+	}
+	
+	public void Tocar() {
+		if (enganchado) Desenganchar();
+		else if (permitirEnganchar) Enganchar();
+	}
+	
 	public void OnTriggerStay(Collider other) {
 		if (collider.tag == "EngancheCamion" && other.tag == "EngancheAcoplado" && !enganchado) {
 			guiEnganche.enabled = true;
@@ -35,10 +51,12 @@ public class EngancheCamion : MonoBehaviour {
 		enganchado = true;
 		joint.connectedBody = GameObject.Find("Truck").rigidbody;
 		guiEnganche.texture = texturatDesenganchar;
+		(GameObject.Find("Truck").GetComponent("CamionManejo") as CamionManejo).AttachedTrailer = enganchado;
 	}
 	
 	public void Desenganchar() {
 		enganchado = false;
 		joint.connectedBody = null;
+		(GameObject.Find("Truck").GetComponent("CamionManejo") as CamionManejo).AttachedTrailer = enganchado;
 	}
 }

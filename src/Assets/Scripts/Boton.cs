@@ -1,0 +1,1 @@
+public enum Boton { menu, repetir, siguiente }

@@ -1,0 +1,4 @@
+[System.Serializable]
+public class d {
+	public static bool pause = false;
+}
