@@ -4,7 +4,8 @@ using Xunit;
 public class JobTests : Play {
 	[Fact]
 	public void AccelerateDrivesTheRearWheels() {
-		Frames("w");
+		Frames("w axis=Vertical:1");
+		Assert.Equal(0, Truck.MiddleLeftWheel.brakeTorque);
 		Assert.Equal(0.35f, Get<GUITexture>("Acelerador").color.a);
 		Assert.Equal(230 / 4.31f, Truck.MiddleRightWheel.motorTorque);
 		Assert.Equal(new Vector3(0, -0.5f, 0.3f), Get<Rigidbody>("Truck").centerOfMass);
@@ -13,8 +14,9 @@ public class JobTests : Play {
 	[Fact]
 	public void BrakeLightsTheStopLights() {
 		Renderer light = Get<Renderer>("StopLight_4");
-		Frames("s");
+		Frames("s axis=Vertical:-1");
 		Assert.Equal(1000, Truck.MiddleLeftWheel.brakeTorque);
+		Assert.Equal(0, Truck.MiddleLeftWheel.motorTorque);
 		Assert.Equal("lightMaterial " + Color.red, light.material.name + " " + light.material.color);
 		Frames("");
 		Assert.Equal("difuseMaterial " + Color.gray, light.material.name + " " + light.material.color);

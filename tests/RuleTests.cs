@@ -21,10 +21,10 @@ public class RuleTests : Play {
 	[Fact]
 	public void MobilePlatformsTakeTouchesNotTheMouse() {
 		Application.platform = RuntimePlatform.Android;
-		Frames("click=Acelerador click=Palanca", "touch=Palanca touch=BotonLuz:Moved");
+		Frames("click=Acelerador click=Palanca", "touch=Palanca:Stationary touch=BotonLuz:Moved");
 		Assert.Equal(0, Truck.MiddleLeftWheel.motorTorque);
 		Assert.False(Truck.palancaCambios.palancaReversa || Program.Get("Luz").activeSelf);
-		Frames("touch=Acelerador:Stationary touch=Palanca:Stationary touch=BotonLuz axis=Horizontal:1 touch=Volante");
+		Frames("touch=Acelerador:Stationary touch=Palanca touch=BotonLuz axis=Horizontal:1 touch=Volante");
 		Assert.Equal(-230 / 4.31f, Truck.MiddleLeftWheel.motorTorque);
 		Assert.True(Program.Get("Luz").activeSelf);
 		Assert.Equal(0, Truck.FrontLeftWheel.steerAngle, 3);

@@ -27,7 +27,7 @@ public class PalancaCambios : MonoBehaviour {
 		
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.WP8Player) {
 			foreach (Touch touch in Input.touches) {
-				if (gTexture.HitTest(touch.position) && touch.phase == TouchPhase.Stationary) {	
+				if (gTexture.HitTest(touch.position) && touch.phase == TouchPhase.Began) {	
 					if (palancaReversa) {
 						palancaReversa = false;
 						gTexture.texture = texturaForward;

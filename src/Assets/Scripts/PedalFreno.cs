@@ -16,7 +16,7 @@ public class PedalFreno : MonoBehaviour {
 		temp.a = 0.2f;
 		guiTexture.color = temp;
 		
-		if (Input.GetAxis("Vertical") > 0){
+		if (Input.GetAxis("Vertical") < 0){
 			Color temp2 = guiTexture.color;
 			temp2.a = 0.35f;
 			guiTexture.color = temp2;
