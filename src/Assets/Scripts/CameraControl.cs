@@ -25,9 +25,8 @@ public class CameraControl : MonoBehaviour {
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.WP8Player) {
 			foreach (Touch touch in Input.touches) {
 				if (guiTexture.HitTest(touch.position)) {
-					Color temp2 = guiTexture.color;
-					temp2.a = 0.35f;
-					guiTexture.color = temp2;
+					temp.a = 0.35f;
+					guiTexture.color = temp;
 					
 					if (cameraChange.currentCamera == Cameras.normal) {
 						if (direction == Directions.izquierda) cameraTarget.Rotate(0, 60 * Time.deltaTime, 0);
@@ -41,9 +40,8 @@ public class CameraControl : MonoBehaviour {
 			}
 		}
 		else if (Input.GetMouseButton(0) && guiTexture.HitTest(Input.mousePosition)) {
-			Color temp3 = guiTexture.color;
-			temp3.a = 0.35f;
-			guiTexture.color = temp3;
+			temp.a = 0.35f;
+			guiTexture.color = temp;
 			
 			if (cameraChange.currentCamera == Cameras.normal) {
 				if (direction == Directions.izquierda) cameraTarget.Rotate(0, 60 * Time.deltaTime, 0);

@@ -18,17 +18,15 @@ public class PedalAcelerador : MonoBehaviour {
 		
 		if (Input.GetAxis("Vertical") > 0){
 			print("Menor");
-			Color temp2 = guiTexture.color;
-			temp2.a = 0.35f;
-			guiTexture.color = temp2;
+			temp.a = 0.35f;
+			guiTexture.color = temp;
 			forward = 1;
 		}
 		else if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.WP8Player) {
 			foreach (Touch touch in Input.touches) {
 				if (guiTexture.HitTest(touch.position)) {
-					Color temp3 = guiTexture.color;
-					temp3.a = 0.35f;
-					guiTexture.color = temp3;
+					temp.a = 0.35f;
+					guiTexture.color = temp;
 					
 					forward = 1;
 				}
@@ -36,17 +34,15 @@ public class PedalAcelerador : MonoBehaviour {
 		}
 		else {
 			if (Input.GetMouseButton(0) && guiTexture.HitTest(Input.mousePosition)) {
-				Color temp4 = guiTexture.color;
-				temp4.a = 0.35f;
-				guiTexture.color = temp4;
+				temp.a = 0.35f;
+				guiTexture.color = temp;
 				
 				forward = 1;
 			}
 			
 			if (Input.GetKey("w")) {
-				Color temp5 = guiTexture.color;
-				temp5.a = 0.35f;
-				guiTexture.color = temp5;
+				temp.a = 0.35f;
+				guiTexture.color = temp;
 				
 				forward = 1;
 			}
