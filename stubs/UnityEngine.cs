@@ -92,7 +92,6 @@ namespace UnityEngine {
 			transform = AddComponent<Transform>();
 			if (inScene) scene.Add(this);
 		}
-		public GameObject gameObject { get { return this; } }
 		internal string path { get { return transform.parent == null ? name : transform.parent.gameObject.path + "/" + name; } }
 		public bool activeInHierarchy { get { return activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { activeSelf = value; }

@@ -22,7 +22,7 @@ public class BotonLuz : MonoBehaviour {
 			foreach (Touch touch in Input.touches) {
 				if (guiTexture.HitTest(touch.position) && touch.phase == TouchPhase.Began) {
 					if (!luzObject) luzObject = GameObject.Find("Luz");
-					if (luzObject.gameObject.activeInHierarchy) {
+					if (luzObject.activeInHierarchy) {
 						luzObject.SetActive(false);
 						guiTexture.texture = botonOff;
 					}
@@ -35,7 +35,7 @@ public class BotonLuz : MonoBehaviour {
 		}
 		else if (Input.GetMouseButtonDown(0) && guiTexture.HitTest(Input.mousePosition)) {
 			if (!luzObject) luzObject = GameObject.Find("Luz");
-			if (luzObject.gameObject.activeInHierarchy) {
+			if (luzObject.activeInHierarchy) {
 				luzObject.SetActive(false);
 				guiTexture.texture = botonOff;
 			}
