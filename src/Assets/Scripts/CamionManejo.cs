@@ -27,7 +27,7 @@ public class CamionManejo : MonoBehaviour {
 		
 	public float EngineTorque = 230.0f;	// Engine Torque
 	public float MaxEngineRPM = 3000.0f; // Maximum engine RPM
-	public float MinEngineRPM = 1000.0f; // Minimum engine REM
+	public float MinEngineRPM = 1000.0f; // Minimum engine RPM
 	public float BrakeTorque = 1000.0f;	// Brake Torque
 	
 	private float EngineRPM = 0.0f; // Current engine RPM
