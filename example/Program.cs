@@ -1,4 +1,4 @@
-// The start, the host's part: builds the level scene in code, runs one frame per input line and prints
+// The host's part: builds the level scene in code, runs one frame per input line and prints
 // the state after each. Optional arguments: the platform, the graphics device version and name.
 using System.Collections.Generic;
 using System.Globalization;

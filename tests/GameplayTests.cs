@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class JobTests : Play {
+public class GameplayTests : Play {
 	[Fact]
 	public void AccelerateDrivesTheRearWheels() {
 		Frames("w axis=Vertical:1");
